@@ -29,6 +29,7 @@ public class GameWonSetup : MonoBehaviour
             {
                 enemyBonusStats.IncreaseBonusDamage();
             }
+            enemyBonusStats.numberOfPrestiges += 1;
                 
 
             Time.timeScale = 0;
