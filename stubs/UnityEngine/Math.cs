@@ -41,8 +41,6 @@ namespace UnityEngine
             currentVelocity = (next - current) * (1 / dt);
             return next;
         }
-
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Quaternion

@@ -54,7 +54,6 @@ namespace UnityEngine
         internal GameObject Root => transform.parent == null ? this : transform.parent.gameObject.Root;
         internal bool InScene => !dead && !Root.asset;
         internal bool Live => InScene && activeInHierarchy;
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => active = value;
 

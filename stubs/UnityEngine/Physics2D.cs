@@ -31,11 +31,14 @@ namespace UnityEngine
     {
         public bool isTrigger;
         internal virtual Vector2 Size => new Vector2(1, 1);
+        internal virtual Vector2 Offset => new Vector2(0, 0);
+
+        // the offset turns with the object, as a child's position does
         internal (float x0, float y0, float x1, float y1) Box
         {
             get
             {
-                Vector3 p = transform.position;
+                Vector3 scale = transform.WorldScale, p = transform.position + new Vector3(Offset.x * scale.x, Offset.y * scale.y);
                 Vector2 s = Size;
                 return (p.x - s.x / 2, p.y - s.y / 2, p.x + s.x / 2, p.y + s.y / 2);
             }
@@ -45,7 +48,9 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
+        public Vector2 offset;
         internal override Vector2 Size => size;
+        internal override Vector2 Offset => offset;
     }
 
     public class Collision2D
