@@ -106,6 +106,7 @@ public static class Game
     static void SetPrivate(object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 
+    // the spells first: the player's prefab refers to them
     static void BuildPrefabs()
     {
         fireball = Host.Prefab(Make("Fireball", 0, 0, null, "Spell"));
