@@ -30,15 +30,15 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
+        public Vector2 offset;
         internal virtual Vector2 Size => new Vector2(1, 1);
-        internal virtual Vector2 Offset => new Vector2(0, 0);
 
         // the offset turns with the object, as a child's position does
         internal (float x0, float y0, float x1, float y1) Box
         {
             get
             {
-                Vector3 scale = transform.WorldScale, p = transform.position + new Vector3(Offset.x * scale.x, Offset.y * scale.y);
+                Vector3 scale = transform.WorldScale, p = transform.position + new Vector3(offset.x * scale.x, offset.y * scale.y);
                 Vector2 s = Size;
                 return (p.x - s.x / 2, p.y - s.y / 2, p.x + s.x / 2, p.y + s.y / 2);
             }
@@ -48,9 +48,7 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
         internal override Vector2 Size => size;
-        internal override Vector2 Offset => offset;
     }
 
     public class Collision2D
@@ -128,7 +126,8 @@ namespace UnityEngine
         {
             float dt = Time.fixedDeltaTime;
             var colliders = All(-1);
-            var statics = colliders.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null).ToList();
+            var onBodies = colliders.Where(c => c.GetComponent<Rigidbody2D>() != null).ToHashSet();
+            var statics = colliders.Where(c => !c.isTrigger && !onBodies.Contains(c)).ToList();
             var stopped = new HashSet<(Collider2D, Collider2D)>();
             foreach (var body in Host.Live().Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null))
             {
@@ -160,7 +159,7 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && !ignored.Contains((a, b))
-                        && (a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null) && Overlap(a.Box, b.Box))
+                        && (onBodies.Contains(a) || onBodies.Contains(b)) && Overlap(a.Box, b.Box))
                         pairs.Add((a, b));
                 }
             foreach (var pair in pairs) Touch(pair, touching.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
