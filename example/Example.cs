@@ -39,7 +39,11 @@ public static class Game
         {
             if (int.TryParse(word, out int n)) frames = n;
             else if (word.StartsWith("Horizontal=")) Host.SetAxis("Horizontal", float.Parse(word.Substring(11)));
-            else if (word.StartsWith("mouse=")) Host.SetMouse(float.Parse(word.Substring(6).Split(',')[0]), float.Parse(word.Split(',')[1]));
+            else if (word.StartsWith("mouse="))
+            {
+                var xy = word.Substring(6).Split(',');
+                Host.SetMouse(float.Parse(xy[0]), float.Parse(xy[1]));
+            }
             else held.Add(word);
         }
         held.ForEach(Host.Press);
