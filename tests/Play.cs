@@ -25,11 +25,19 @@ public abstract class Play
     // places the player at x on the ground, lets a frame pass, then plays the lines
     protected static string At(float x, params string[] lines)
     {
-        Player.transform.position = new Vector3(x, 0.5f);
+        Place(Player, x);
         return Steps(lines.Prepend("1").ToArray());
     }
 
     protected static void Place(GameObject target, float x, float y = 0.5f) => target.transform.position = new Vector3(x, y);
+
+    // a solid on the ground's layer, as the host would put in a scene
+    protected static void Wall(float x, float y, float width, float height)
+    {
+        var wall = new GameObject("Wall") { layer = Game.GroundLayer, tag = "Ground" };
+        Place(wall, x, y);
+        wall.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+    }
 
     // through the doors of Level1 and Level2 to the end of Level3, where E wins
     protected static void Win()

@@ -17,9 +17,7 @@ public class RuleTests : Play
     public void GrenadeExplodesOnItsTimerAndAWallShieldsTheMobBehindIt()
     {
         Steps("click Menu StartLevel", "1");
-        var wall = new GameObject("Wall") { layer = Game.GroundLayer };
-        Place(wall, 2.5f, 1.5f);
-        wall.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 3);
+        Wall(2.5f, 1.5f, 0.2f, 3);
         Steps("mouse=3,0 LaunchGrenade", "145");
         var grenade = GameObject.Find("Grenade");
         Assert.False(grenade.GetComponent<Animator>().GetBool("isExploding"));
@@ -48,9 +46,7 @@ public class RuleTests : Play
     public void OpossumTurnsAtAnObstacle()
     {
         Steps("click Menu StartLevel", "1");
-        var wall = new GameObject("Wall") { layer = Game.GroundLayer, tag = "Ground" };
-        Place(wall, -11);
-        wall.AddComponent<BoxCollider2D>();
+        Wall(-11, 0.5f, 1, 1);
         var opossum = GameObject.Find("Opossum");
         Steps("40");
         Assert.True(opossum.GetComponent<Rigidbody2D>().velocity.x > 0, "turned before its bound at -11");
