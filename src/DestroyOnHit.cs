@@ -37,7 +37,7 @@ public class DestroyOnHit : MonoBehaviour
             if (collision.gameObject.tag == "Mob" && !collision.isTrigger)
             {
                 Debug.Log("fireball opossum");
-                collision.gameObject.SendMessage("TakeDamage", damage);
+                collision.gameObject.SendMessage("TakeDamage", (int)damage);
             }
             if (!collision.isTrigger)
             {

@@ -35,7 +35,7 @@ public class RuleTests : Play
     public void KilledOpossumGivesGemsAndIsRemovedAfterItsDeathAnimation()
     {
         Steps("click Menu StartLevel", "1");
-        GameObject.Find("Opossum").SendMessage("TakeDamage", 3.0f);
+        GameObject.Find("Opossum").SendMessage("TakeDamage", 3);
         Assert.Contains("gems=5", Steps("45"));
         Assert.NotNull(GameObject.Find("Opossum"));
         Steps("10");

@@ -67,7 +67,8 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        // calls the method, public or private, on every MonoBehaviour of this object
+        // calls the method, public or private, on every MonoBehaviour of this object;
+        // a value of another type than the method's parameter (a float for an int) is not converted: no call, an error
         public void SendMessage(string methodName, object value = null)
         {
             if (!activeInHierarchy) return;
@@ -79,8 +80,12 @@ namespace UnityEngine
                 object[] args = null;
                 if (parameters.Length == 1)
                 {
-                    var type = parameters[0].ParameterType;
-                    args = new[] { value == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type) };
+                    if (value != null && !parameters[0].ParameterType.IsInstanceOfType(value))
+                    {
+                        Debug.LogError($"Failed to call function {methodName} of class {behaviour.GetType().Name}");
+                        continue;
+                    }
+                    args = new[] { value };
                 }
                 Host.Invoke(behaviour, method, args);
             }

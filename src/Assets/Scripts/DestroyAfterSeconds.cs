@@ -96,7 +96,7 @@ public class DestroyAfterSeconds : MonoBehaviour
             
             if (!Physics2D.Linecast(explosionLocation, collider.transform.position, obstacles) && collider.isTrigger == false && collider.tag == "Mob")
             {
-                collider.gameObject.SendMessage("TakeDamage", damage);
+                collider.gameObject.SendMessage("TakeDamage", (int)damage);
             }
         }
 
