@@ -202,6 +202,7 @@ public class JobTests : Play
         Steps("click Menu StartLevel", "1");
         var gameManager = GameObject.Find("GameManager");
         Win();
+        Steps("1", "E");
         var stats = gameManager.GetComponent<IncreaseMobStats>();
         Assert.Equal((1, 0), (stats.bonusHP, stats.bonusDamage));
         Steps("click Continue LoadLevel Level1", "1");

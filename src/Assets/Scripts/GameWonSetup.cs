@@ -33,6 +33,7 @@ public class GameWonSetup : MonoBehaviour
                 
 
             Time.timeScale = 0;
+            isTouched = false;
 
         }
     }
