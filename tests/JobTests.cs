@@ -323,7 +323,8 @@ public class JobTests : Play
         At(6);
         Assert.InRange(camera.position.x, 0.01f, 1);
         Steps("300");
-        Assert.InRange(camera.position.x, 5.5f, 6);
+        Assert.InRange(camera.position.x, 6.2f, 6.7f);
+        Assert.Equal(-10, camera.position.z, 1);
     }
 
     [Fact]

@@ -65,7 +65,7 @@ public class CameraTestScript : MonoBehaviour
                 m_LookAheadPos = Vector3.MoveTowards(m_LookAheadPos, Vector3.zero, Time.deltaTime*lookAheadReturnSpeed);
             }
 
-            Vector3 aheadTargetPos = target.position;
+            Vector3 aheadTargetPos = desiredPosition + m_LookAheadPos;
             Vector3 newPos = Vector3.SmoothDamp(transform.position, aheadTargetPos, ref m_CurrentVelocity, damping);
 
             transform.position = newPos;
