@@ -40,15 +40,15 @@ public class CameraTestScript : MonoBehaviour
 
             if(gameObject.transform.position.x < leftBound)
             {
-                float currYOnIncreasingRight = gameObject.transform.localPosition.y;
-                gameObject.transform.localPosition = new Vector3(leftBound, currYOnIncreasingRight, cameraDistance);
+                float currY = gameObject.transform.localPosition.y;
+                gameObject.transform.localPosition = new Vector3(leftBound, currY, cameraDistance);
                 return;
             }
 
             if(gameObject.transform.position.x > rightBound)
             {
-                float currYOnIncreasingLeft = gameObject.transform.localPosition.y;
-                gameObject.transform.localPosition = new Vector3(rightBound, currYOnIncreasingLeft, cameraDistance);
+                float currY = gameObject.transform.localPosition.y;
+                gameObject.transform.localPosition = new Vector3(rightBound, currY, cameraDistance);
                 return;
             }
 

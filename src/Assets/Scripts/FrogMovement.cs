@@ -232,7 +232,7 @@ public class FrogMovement : MonoBehaviour
         currHP -= damage;
         isStunned = true;
         timeTakeDamage = Time.time;
-        float mobMiddlePosX = GameObject.FindGameObjectWithTag("Player").transform.localPosition.x;
+        float playerX = GameObject.FindGameObjectWithTag("Player").transform.localPosition.x;
 
 
         if (currHP <= 0)
@@ -259,7 +259,7 @@ public class FrogMovement : MonoBehaviour
 
         Vector2 knockbackTranslation;
         knockbackTranslation.y = airThrowForce;
-        if (mobMiddlePosX <= gameObject.transform.localPosition.x)
+        if (playerX <= gameObject.transform.localPosition.x)
         {
             knockbackTranslation.x = knockbackForce;
         }
