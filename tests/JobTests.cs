@@ -2,11 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of shared/JOBS.md, numbered as there.
+// One test for each job of the game, played as a player would.
 public class JobTests : Play
 {
     [Fact]
-    public void Job01_RunJumpCrouch()
+    public void RunJumpCrouch()
     {
         Steps("click Menu StartLevel", "Horizontal=-1 10");
         var animator = Player.GetComponent<Animator>();
@@ -36,7 +36,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job02_MeleeAttack()
+    public void MeleeAttack()
     {
         Steps("click Menu StartLevel", "1");
         var opossum = GameObject.Find("Opossum");
@@ -54,7 +54,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job03_Fireball()
+    public void Fireball()
     {
         Steps("click Menu StartLevel", "1");
         var opossum = GameObject.Find("Opossum");
@@ -69,7 +69,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job04_Dash()
+    public void Dash()
     {
         Steps("click Menu StartLevel", "80", "Horizontal=1 5", "LeftCtrl", "1");
         Assert.True(Player.GetComponent<Rigidbody2D>().velocity.x > 15);
@@ -80,7 +80,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job05_GrenadeExplodesOnAMob()
+    public void GrenadeExplodesOnAMob()
     {
         Steps("click Menu StartLevel", "1");
         var opossum = GameObject.Find("Opossum");
@@ -95,7 +95,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job06_BuyAGrenade()
+    public void BuyAGrenade()
     {
         Assert.Contains("cherries=0 gems=0 grenades=10", Steps("click Menu StartLevel", "1", "click Player AddGrenadeButton"));
         Assert.Contains("cherries=1 gems=1 grenades=10", Steps("Horizontal=1 25", "Horizontal=0 1"));
@@ -103,7 +103,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job07_PickUps()
+    public void PickUps()
     {
         Steps("click Menu StartLevel", "1");
         Stats.TakeDamage(1);
@@ -119,7 +119,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job08_HealthAndDeath()
+    public void HealthAndDeath()
     {
         Steps("click Menu StartLevel", "1");
         Stats.TakeDamage(1);
@@ -139,7 +139,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job09_Opossum()
+    public void Opossum()
     {
         Steps("click Menu StartLevel", "1");
         var opossum = GameObject.Find("Opossum");
@@ -165,7 +165,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job10_Frog()
+    public void Frog()
     {
         Steps("click Menu StartLevel", "1");
         var frog = GameObject.Find("Frog");
@@ -197,7 +197,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job11_StrongerEnemiesEachRound()
+    public void StrongerEnemiesEachRound()
     {
         Steps("click Menu StartLevel", "1");
         var gameManager = GameObject.Find("GameManager");
@@ -217,7 +217,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job12_Doors()
+    public void Doors()
     {
         Steps("click Menu StartLevel", "1");
         Assert.StartsWith("Level2 player=(7.00", At(7, "E"));
@@ -230,7 +230,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job13_SpawnInALevel()
+    public void SpawnInALevel()
     {
         Steps("click Menu StartLevel", "1");
         var player = Player;
@@ -246,7 +246,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job14_MainMenu()
+    public void MainMenu()
     {
         Assert.Equal("Level1", Steps("click Menu StartLevel"));
         Game.Setup();
@@ -269,7 +269,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job15_WinningAndAfter()
+    public void WinningAndAfter()
     {
         Steps("click Menu StartLevel", "1");
         Win();
@@ -298,7 +298,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job16_SceneKeys()
+    public void SceneKeys()
     {
         Assert.Equal("MemoryLeak", Steps("P"));
         Assert.Equal("MainMenu", Steps("Space"));
@@ -309,7 +309,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job17_Cameras()
+    public void Cameras()
     {
         Steps("click Menu StartLevel", "1");
         var camera = GameObject.Find("Main Camera").transform;
@@ -328,7 +328,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job18_Music()
+    public void Music()
     {
         Steps("click Menu StartLevel", "1");
         var change = Player.GetComponent<ChangeBackgroundSound>();
@@ -347,7 +347,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job19_BarrierCranks()
+    public void BarrierCranks()
     {
         Steps("click Menu StartLevel", "1");
         At(7, "E", "1", "E");
